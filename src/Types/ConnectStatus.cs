@@ -1,0 +1,11 @@
+namespace OnlineLog.Types
+{
+    public enum ConnectStatus
+    {
+        UserStop,
+        Error,
+        NonAuth,
+        UserConnecting,
+        Connected
+    }
+}
