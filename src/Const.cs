@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace OnlineLog
@@ -5,7 +6,7 @@ namespace OnlineLog
     public class Const
     {
         public static string DBDir { get => Application.StartupPath; }
-        public static string Url { get => "ws://ws.weblog.example:8082/online/program"; }
+        public static string Url { get => Environment.GetEnvironmentVariable("ONLINELOG_URL") ?? "ws://ws.weblog.example:8082/online/program"; }
 
         public static string FileSqlite { get => DBDir + @"\online.db3"; }
         public static string FileSound { get => DBDir + @"\sound.wav"; }
