@@ -33,6 +33,7 @@ namespace OnlineLog.Model
         public void CloseAll()
         {
             cache.ToList().ForEach(x => x.Value.End());
+            cache.Clear();
         }
     }
 }

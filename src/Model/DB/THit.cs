@@ -35,7 +35,7 @@ namespace OnlineLog.Model.DB
 
             events.ICmdHitNew(this);
 
-            if(model.settings.INFO_POPUP_LAZY.Value)
+            if(model.settings.INFO_SOUND_LAZY.Value || model.settings.INFO_POPUP_LAZY.Value)
             {
                 Main.main.CreateAlarm(Descr());
             }
