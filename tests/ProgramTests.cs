@@ -116,6 +116,8 @@ namespace OnlineLog.Tests
             Assert.That(rows[0].SubItems[1].Text, Does.StartWith("on - "));
             Assert.That(status, Is.EqualTo("Connected"));
             Assert.That(model.settings.POWER, Is.True);
+            Restart();
+            Wait(() => status == "Connected");
         }
 
         [Test]
@@ -141,12 +143,24 @@ namespace OnlineLog.Tests
             server = HitServer.Start(8093, "site1");
             SignIn("site1");
             Visit("new site1 http://site/a x");
+            Wait(() => rows.Count == 1);
             server.Stop();
             Wait(() => status == "UserConnecting");
             server = HitServer.Start(8093, "site1");
             Visit("new site1 http://site/b x");
             Wait(() => rows.Count == 2);
             Assert.That(rows[1].SubItems[1].Text, Does.Not.StartWith("on - "));
+        }
+
+        [Test]
+        public void ClosedConnection_EndsOnlineHits_LaterHitWithSameUniqIsNew()
+        {
+            var first = new THit(1, "http://site/a", null);
+            model.onlineHits.CloseAll();
+            var end = first.f_dt_end;
+            new THit(1, "http://site/b", null);
+            model.onlineHits.HitEnd(1);
+            Assert.That(first.f_dt_end, Is.EqualTo(end));
         }
 
         [Test]

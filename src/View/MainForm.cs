@@ -17,6 +17,7 @@ namespace OnlineLog.View
         readonly DockPanel dockPanel = new DockPanel { Dock = DockStyle.Fill, Theme = new MonoTheme(), DockLeftPortion = 0.7 };
         readonly ToolStripButton power = new ToolStripButton("Питание");
         readonly ToolStripLabel status = new ToolStripLabel();
+        readonly PropertyGrid settingsGrid = new PropertyGrid { Dock = DockStyle.Fill };
 
         public MainForm()
         {
@@ -43,7 +44,8 @@ namespace OnlineLog.View
             events.Add(hits);
             hits.Show(dockPanel, DockState.DockLeft);
             var settings = new DockContentBase { Text = "Настройки" };
-            settings.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = model.settings });
+            settingsGrid.SelectedObject = model.settings;
+            settings.Controls.Add(settingsGrid);
             settings.Show(dockPanel, DockState.DockRight);
             model.UIPowerInit();
         }
@@ -62,6 +64,7 @@ namespace OnlineLog.View
         {
             this.status.Text = status.ToString();
             power.Checked = status == ConnectStatus.UserConnecting || status == ConnectStatus.Connected;
+            settingsGrid.Refresh();
         }
     }
 }
