@@ -1,10 +1,7 @@
 // Stand-in for CsApp.Model.UserDb of CsApp (not to be had): an EF6 DbContext on the SQLite file.
-using System;
 using System.Data.Entity;
 using System.Data.SQLite;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using CsApp.Model.DB;
 
 namespace CsApp.Model
@@ -23,19 +20,6 @@ namespace CsApp.Model
         public void LogClear()
         {
             Database.Log = null;
-        }
-
-        // The entities' base classes, and what only they refer to, stay out of the model
-        protected override void OnModelCreating(DbModelBuilder modelBuilder)
-        {
-            foreach (var set in GetType().GetProperties().Where(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>)))
-            {
-                for (var type = set.PropertyType.GetGenericArguments()[0].BaseType; type != typeof(object); type = type.BaseType)
-                {
-                    modelBuilder.Ignore(type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                        .Select(p => p.PropertyType).Where(t => t.IsClass && t != typeof(string)).Concat(new[] { type }));
-                }
-            }
         }
     }
 }
