@@ -41,14 +41,12 @@ namespace OnlineLog.Model
         {
             get
             {
-                var res = getread(F_ID, "");
-                return res;
+                return getread(F_ID, "");
             }
 
             set
             {
-                var free = getsave(F_ID, "");
-                free.SimpleSet(value);
+                getsave(F_ID, "").SimpleSet(value);
                 ReLazy();
             }
         }
@@ -57,14 +55,12 @@ namespace OnlineLog.Model
         {
             get
             {
-                var res = getread(F_POWER, "false");
-                return res;
+                return getread(F_POWER, "false");
             }
 
             set
             {
-                var free = getsave(F_POWER, "false");
-                free.SimpleSet(value);
+                getsave(F_POWER, "false").SimpleSet(value);
                 ReLazy();
             }
         }
@@ -73,14 +69,12 @@ namespace OnlineLog.Model
         {
             get
             {
-                var res = getread(F_LOG_HOURS, "24");
-                return res;
+                return getread(F_LOG_HOURS, "24");
             }
 
             set
             {
-                var free = getsave(F_LOG_HOURS, "24");
-                free.SimpleSet(value);
+                getsave(F_LOG_HOURS, "24").SimpleSet(value);
                 ReLazy();
             }
         }
@@ -89,14 +83,12 @@ namespace OnlineLog.Model
         {
             get
             {
-                var res = getread(F_INFO_SOUND, "true");
-                return res;
+                return getread(F_INFO_SOUND, "true");
             }
 
             set
             {
-                var free = getsave(F_INFO_SOUND, "true");
-                free.SimpleSet(value);
+                getsave(F_INFO_SOUND, "true").SimpleSet(value);
                 ReLazy();
             }
         }
@@ -105,14 +97,12 @@ namespace OnlineLog.Model
         {
             get
             {
-                var res = getread(F_INFO_POPUP, "true");
-                return res;
+                return getread(F_INFO_POPUP, "true");
             }
 
             set
             {
-                var free = getsave(F_INFO_POPUP, "true");
-                free.SimpleSet(value);
+                getsave(F_INFO_POPUP, "true").SimpleSet(value);
                 ReLazy();
             }
         }
