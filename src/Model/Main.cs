@@ -58,10 +58,10 @@ namespace OnlineLog.Model
         {
             await userDb.SaveChangesAsync();
 
-            var x = userDb.Hits.GetOldHits();
+            var oldHits = userDb.Hits.GetOldHits();
 
-            events.IRemoveHits(x);
-            x.ForEach(hit => hit.Delete());
+            events.IRemoveHits(oldHits);
+            oldHits.ForEach(hit => hit.Delete());
             await userDb.SaveChangesAsync();
         }
 
@@ -100,8 +100,7 @@ namespace OnlineLog.Model
             // Звук
             if(settings.INFO_SOUND)
             {
-                Action a = () => player.Play();
-                player.If(a);
+                player.If(() => player.Play());
             }
 
             // Popup

@@ -146,7 +146,7 @@ namespace OnlineLog.Model
             // new
             if (p[1]=="new" && p.Length==5)
             {
-                var x = new THit(uniq, p[3], p[4]);
+                new THit(uniq, p[3], p[4]);
             }
 
             // end

@@ -8,12 +8,8 @@ namespace OnlineLog.Model.DB
     {
         public static List<THit> GetOldHits(this System.Data.Entity.DbSet<THit> Hits)
         {
-            List<THit> res;
-            {
-                var del = DateTime.Now.AddHours(-Main.main.settings.LOG_HOURS_LAZY.Value);
-                res = Hits.Where(x => x.f_dt < del).ToList();
-            }
-            return res;
+            var del = DateTime.Now.AddHours(-Main.main.settings.LOG_HOURS_LAZY.Value);
+            return Hits.Where(x => x.f_dt < del).ToList();
         }
     }
 }

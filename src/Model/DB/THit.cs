@@ -48,12 +48,11 @@ namespace OnlineLog.Model.DB
         }
         public string Descr() 
         {
-            var res = string.Format("<table style='font-size:12px;'><tr><td style='width:50px'>{0}</td><td>{1}</td></tr>{2}</table><div>&nbsp;</div>",
+            return string.Format("<table style='font-size:12px;'><tr><td style='width:50px'>{0}</td><td>{1}</td></tr>{2}</table><div>&nbsp;</div>",
                 Csgl.Ext.ExtDateTime.To_HHMMSS(f_dt),
                 System.Net.WebUtility.HtmlEncode(f_url),
                 (f_referrer == null?"":"<tr><td>From</td><td>"+System.Net.WebUtility.HtmlEncode(f_referrer)+"</td></tr>")
                 );
-            return res;
         }
 
         // OLV представление таблицы	
